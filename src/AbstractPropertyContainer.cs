@@ -25,6 +25,8 @@ using Bentley.ECSystem.Extensibility;
 
 namespace Bentley.ModelingFramework.UI
 {
+    using System = global::System;
+
     public abstract class AbstractPropertyContainer :
         Bentley.MstnPlatformNET.WinForms.Adapter, 
         Bentley.ModelingFramework.Interfaces.IPropertyContainer,
@@ -148,6 +150,7 @@ namespace Bentley.ModelingFramework.UI
             bool constructOK = false;
             try
             {
+                InitializeComponent();
 
                 m_title = title;
                 m_icon = icon;
@@ -230,6 +233,37 @@ namespace Bentley.ModelingFramework.UI
         }
         
         #region IPropertyContainer Methods
+
+        /// <summary>
+        /// Shows the views in Priority order, each group panel view's control under its title,
+        /// hands instance changes on to those views, and attaches the window to the host.
+        /// </summary>
+        public virtual void ShowTool()
+        {
+            m_propertyViews.Sort(ViewSorter);
+
+            foreach (IPropertyView propertyView in m_propertyViews)
+            {
+                AbstractGroupPanelView groupPanelView = propertyView as AbstractGroupPanelView;
+                if (null != groupPanelView)
+                {
+                    m_grpPanelContainer.AddGroupPanel(groupPanelView.Title, groupPanelView.InnerControl);
+                    this.ECInstanceChanged += new EventHandler<ECInstanceChangedEventArgs>(groupPanelView.OnECInstanceChanged);
+                }
+            }
+
+            // CloseTool removes the load and shown handlers and clears the flag.
+            if (false == s_eventsRegistered)
+            {
+                this.Load += new System.EventHandler(this.OnLoad);
+                this.Shown += new System.EventHandler(this.OnShown);
+                s_eventsRegistered = true;
+            }
+
+            this.Icon = m_icon;
+            this.AttachToHost(m_currAddin);
+            this.Show();
+        }
 
         public virtual String ClassName
         {

@@ -111,6 +111,16 @@ namespace Bentley.ModelingFramework.UI
             DrawElement();
             }
 
+        //************************************************************************
+        /// <summary>
+        /// Has the host draw the element on display; nothing while there is none.
+        /// </summary>
+        private void DrawElement()
+            {
+            if (null != m_elementToDisplay)
+                Render(m_elementToDisplay);
+            }
+
         #endregion
 
         #region Public Members

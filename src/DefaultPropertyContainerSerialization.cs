@@ -13,6 +13,8 @@ using System.IO;
 
 namespace Bentley.ModelingFramework.UI
 {
+    using System = global::System;
+
     /// <summary>
     /// Custom implementation of the serialization for the list of UI elements
     ///   in charge of showing the properties in the application UIs.

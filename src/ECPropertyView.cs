@@ -84,6 +84,7 @@ namespace Bentley.ModelingFramework.UI
 				_propertyPane.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
 				_propertyPane.Dock = DockStyle.Top;
 				_propertyPane.Enabled = true;
+				_propertyPane.Resize += new EventHandler(OnResize);
         
 			InnerControl = _propertyPane;
       Title = CentralLocalized.PROPERTIES_TITLE;
