@@ -3,7 +3,6 @@
 // move; the combo box tree is a text box over a tree of nodes whose picked path it shows.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Bentley.UI.Controls.WinForms.GroupPanel
@@ -70,12 +69,12 @@ namespace Bentley.UI.Controls.WinForms.GroupPanel
             m_header.Dock = DockStyle.Top;
             InnerControl = innerControl;
             innerControl.Top = m_header.Height;
+            Height = m_header.Height + innerControl.Height;
 
             // Docked controls are laid out from the last added, so the header goes in last to sit
             // on top.
             Controls.Add(innerControl);
             Controls.Add(m_header);
-            Height = m_header.Height + innerControl.Height;
         }
 
         public string HeaderText
