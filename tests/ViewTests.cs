@@ -39,7 +39,7 @@ namespace Bentley.ModelingFramework.Tests
         }
 
         [Fact]
-        public void PropertyViewShowsOneInstanceAndStaysTwelvePixelsInsideItsParent()
+        public void PropertyViewShowsOneInstanceRefreshesAndStaysTwelvePixelsInsideItsParent()
         {
             ECPropertyView view = new ECPropertyView(new BeamInstance("Beam").EcInstance);
             ECPropertyPane pane = (ECPropertyPane)view.InnerControl;
@@ -48,9 +48,13 @@ namespace Bentley.ModelingFramework.Tests
             Assert.Equal(new[] { "Width=0.3", "Material=Steel" }, rows());
 
             BeamInstance column = new BeamInstance("Column");
-            column.EcInstance.SetValue("Height", 3.5);
+            column.EcInstance.SetValue("Width", 0.25);
             view.SetInstance(column.EcInstance);
-            Assert.Equal(new[] { "Width=0.3", "Material=Steel", "Height=3.5" }, rows());
+            Assert.Equal(new[] { "Width=0.25", "Material=Steel" }, rows());
+
+            column.EcInstance.SetValue("Height", 3.5);
+            view.RefreshProperties();
+            Assert.Equal(new[] { "Width=0.25", "Material=Steel", "Height=3.5" }, rows());
 
             Panel parent = new Panel { Size = new Size(500, 700) };
             parent.Controls.Add(pane);
