@@ -11,7 +11,11 @@ namespace Bentley.ModelingFramework.UI
     /// </summary>
     public abstract class AbstractGroupPanelView : IPropertyView
     {
-        private Control m_innerControl;
+        /// <summary>
+        /// An empty control until a view sets its own, so a view whose setup failed still gives the
+        /// panel and the layout file a control.
+        /// </summary>
+        private Control m_innerControl = new Control();
         private string m_title;
         private int m_priority;
 

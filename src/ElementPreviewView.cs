@@ -74,8 +74,8 @@ namespace Bentley.ModelingFramework.UI
               m_elementPreview.SetElmDscr(elementDescrPtr, m_view);
               }
             }
-          // Assigned after the element is loaded, so a failure leaves InnerControl unset on first
-          // setup.
+          // Assigned after the element is loaded, so a failure on first setup leaves the view's
+          // empty control in place.
           InnerControl = m_elementPreview;
           this.Title = CentralLocalized.ELEMENT_PREVIEW;
           }

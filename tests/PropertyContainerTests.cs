@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Bentley.ModelingFramework.Interfaces;
 using Bentley.ModelingFramework.MicrostationTools;
+using Bentley.ModelingFramework.UI;
 using Bentley.MstnPlatformNET;
 using Xunit;
 
@@ -51,6 +54,29 @@ namespace Bentley.ModelingFramework.Tests
         }
 
         [Fact]
+        public void APreviewOfACellThatIsNotInTheLibraryOpensUnderTheErrorTitleAndTheLayoutIsSaved()
+        {
+            string folder = Prefs.UseNewFolder();
+            MissingCellContainer.s_cellFile = folder + "Structural.cel";
+            File.WriteAllLines(MissingCellContainer.s_cellFile, new[] { "Beam" });
+            ThreadExceptionEventHandler handler = (sender, e) => { };
+            Application.ThreadException += handler;
+            try
+            {
+                MissingCellContainer container = new MissingCellContainer();
+                container.ShowTool();
+                Assert.Contains("!!! Error getting preview !!!", container.GroupPanels.Select(panel => panel.HeaderText));
+
+                container.CloseTool();
+                Assert.True(File.Exists(folder + "Beam.m.pref.xml"));
+            }
+            finally
+            {
+                Application.ThreadException -= handler;
+            }
+        }
+
+        [Fact]
         public void WithoutAnInstanceTheNamesThrowAndTheNewDesignFileHookAnswersFalse()
         {
             using (BeamContainer container = new BeamContainer(null, new AddIn()))
@@ -61,6 +87,25 @@ namespace Bentley.ModelingFramework.Tests
 
                 int returnCode = 0;
                 Assert.False(container.EventCallback("MicrostationEvents", (int)MicrostationEvents.NewDesignFileEvent, new NewDesignFileEvent(), ref returnCode));
+            }
+        }
+
+        /// <summary>
+        /// The beam's panel with a preview of the cell Girder, which its library does not hold.
+        /// </summary>
+        private class MissingCellContainer : BeamContainer
+        {
+            // CreatePropertyViews runs in the base constructor, so the library comes from here.
+            public static string s_cellFile;
+
+            public MissingCellContainer() : base(new BeamInstance("Beam"), new AddIn())
+            {
+            }
+
+            public override void CreatePropertyViews(IList<IPropertyView> propertyViews)
+            {
+                base.CreatePropertyViews(propertyViews);
+                propertyViews.Add(new ElementPreviewView(s_cellFile, "Girder") { Priority = 3 });
             }
         }
     }
