@@ -46,6 +46,7 @@ namespace Bentley.ECObjects.UI
         private readonly List<Func<ECPropertyValue, ToolStripItem>> m_menuProviders;
         private readonly List<ECPropertyValue> m_shownValues = new List<ECPropertyValue>();
         private ECInstanceListSet m_listSet;
+        private bool m_filling;
 
         /// <summary>
         /// The three flags and the context are the host's display options, which this stand-in
@@ -98,10 +99,19 @@ namespace Bentley.ECObjects.UI
                 }
             }
 
-            m_grid.Rows.Clear();
-            foreach (ECPropertyValue propertyValue in m_shownValues)
+            // Filling the rows raises CellValueChanged, which is not an edit.
+            m_filling = true;
+            try
             {
-                m_grid.Rows.Add(propertyValue.Name, propertyValue.Value);
+                m_grid.Rows.Clear();
+                foreach (ECPropertyValue propertyValue in m_shownValues)
+                {
+                    m_grid.Rows.Add(propertyValue.Name, propertyValue.Value);
+                }
+            }
+            finally
+            {
+                m_filling = false;
             }
         }
 
@@ -115,7 +125,7 @@ namespace Bentley.ECObjects.UI
         /// </summary>
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || e.RowIndex >= m_shownValues.Count || e.ColumnIndex != 1)
+            if (m_filling || e.RowIndex < 0 || e.RowIndex >= m_shownValues.Count || e.ColumnIndex != 1)
             {
                 return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -49,12 +50,19 @@ namespace Bentley.ModelingFramework.Tests
 
             BeamInstance column = new BeamInstance("Column");
             column.EcInstance.SetValue("Width", 0.25);
+            List<string> changed = new List<string>();
+            column.EcInstance.ECPropertyValueChanged += (sender, e) => changed.Add(e.PropertyValue.Name);
             view.SetInstance(column.EcInstance);
             Assert.Equal(new[] { "Width=0.25", "Material=Steel" }, rows());
 
             column.EcInstance.SetValue("Height", 3.5);
             view.RefreshProperties();
             Assert.Equal(new[] { "Width=0.25", "Material=Steel", "Height=3.5" }, rows());
+            Assert.Equal(new[] { "Height" }, changed);
+
+            grid.Rows[0].Cells[1].Value = "0.35";
+            Assert.Equal(new[] { "Height", "Width" }, changed);
+            Assert.Equal(0.35, column.EcInstance.GetPropertyValues()[0].Value);
 
             Panel parent = new Panel { Size = new Size(500, 700) };
             parent.Controls.Add(pane);
