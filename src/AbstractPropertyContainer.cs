@@ -205,7 +205,13 @@ namespace Bentley.ModelingFramework.UI
             {
                 try
                 {
-                    // The tool strip container goes first, and the base call sits in finally so it
+                    // The instance outlives the window, so it stops calling into it first.
+                    if (m_dgnECInstance != null)
+                    {
+                        m_dgnECInstance.EcInstance.ECPropertyValueChanged -= new Bentley.ECObjects.Instance.ECPropertyValueChangedHandler(OnECPropertyValueChanged);
+                    }
+
+                    // The tool strip container goes next, and the base call sits in finally so it
                     // runs even if that teardown throws.
                     this.DisposeToolStripContainer();
                 }

@@ -145,7 +145,7 @@ namespace Bentley.ModelingFramework.UI
         //************************************************************************
         public void SetElement(Element element)
         {
-        if (null != m_elementToDisplay)
+        if (null != m_elementToDisplay && element != m_elementToDisplay)
         {
         m_elementToDisplay.Dispose();
         m_elementToDisplay = null;

@@ -257,9 +257,8 @@ namespace Bentley.ModelingFramework.UI
                     String ext = System.IO.Path.GetExtension(temp);
                     if (ext != "")
                     {
-                        // Every occurrence of the extension text is removed from the full path,
-                        // not only the suffix, e.g. ".x" in "a.x\\b.x" removes both.
-                        cb.Text = fName.Replace(ext, "");
+                        // Only the trailing extension is removed; the copy has the same length.
+                        cb.Text = fName.Substring(0, fName.Length - ext.Length);
                     }
                     else
                     {
@@ -362,9 +361,15 @@ namespace Bentley.ModelingFramework.UI
             // loading.
             xmlStream.XmlResolver = null;
 
-            this.Deserialize(xmlStream, controls);
-            readStream.Close();
-            xmlStream.Close();
+            try
+            {
+                this.Deserialize(xmlStream, controls);
+            }
+            finally
+            {
+                readStream.Close();
+                xmlStream.Close();
+            }
             return true;
         }
 
@@ -395,9 +400,15 @@ namespace Bentley.ModelingFramework.UI
             }
             xmlStream.XmlResolver = null;
 
-            this.Deserialize(xmlStream, propertyViews);
-            readStream.Close();
-            xmlStream.Close();
+            try
+            {
+                this.Deserialize(xmlStream, propertyViews);
+            }
+            finally
+            {
+                readStream.Close();
+                xmlStream.Close();
+            }
             return true;
         }
 
