@@ -38,10 +38,9 @@ namespace Bentley.ModelingFramework.UI
         {
             // The panel is closed before Exit; clearing the field keeps OnCleanup from closing it
             // a second time.
-            IPropertyContainer container = m_propertyContainer;
-            if (null != container)
+            if (null != m_propertyContainer)
             {
-                container.CloseTool();
+                m_propertyContainer.CloseTool();
                 m_propertyContainer = null;
             }
             Exit();
@@ -50,10 +49,9 @@ namespace Bentley.ModelingFramework.UI
 
         protected internal override void OnCleanup()
         {
-            IPropertyContainer container = m_propertyContainer;
-            if (null != container)
+            if (null != m_propertyContainer)
             {
-                container.CloseTool();
+                m_propertyContainer.CloseTool();
                 m_propertyContainer = null;
             }
             // Dynamics are ended here even though Start never begins them.

@@ -55,10 +55,9 @@ namespace Bentley.ModelingFramework.UI
         protected internal override void OnCleanup()
         {
             // The container is closed once and cleared so a repeated cleanup does nothing.
-            IPropertyContainer container = m_propertyContainer;
-            if(null != container)
+            if(null != m_propertyContainer)
             {
-                container.CloseTool();
+                m_propertyContainer.CloseTool();
                 m_propertyContainer = null;
             }
         }
@@ -145,23 +144,23 @@ namespace Bentley.ModelingFramework.UI
 
         public virtual event PlacementEventDelegate OnEndPlacementEvent;
 
-        protected virtual void raise_OnEndPlacementEvent(Object value0, PlacementEventArgs value1)
+        protected virtual void raise_OnEndPlacementEvent(Object sender, PlacementEventArgs e)
         {
             PlacementEventDelegate evt = this.OnEndPlacementEvent;
             if (evt != null)
             {
-                evt(value0, value1);
+                evt(sender, e);
             }
         }
 
         public virtual event PlacementEventDelegate OnStartPlacementEvent;
 
-        protected virtual void raise_OnStartPlacementEvent(Object value0, PlacementEventArgs value1)
+        protected virtual void raise_OnStartPlacementEvent(Object sender, PlacementEventArgs e)
         {
             PlacementEventDelegate evt = this.OnStartPlacementEvent;
             if (evt != null)
             {
-                evt(value0, value1);
+                evt(sender, e);
             }
         }
 

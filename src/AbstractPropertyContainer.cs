@@ -231,10 +231,9 @@ namespace Bentley.ModelingFramework.UI
         {
             // The field stays null when the protected parameterless constructor was used, so it is
             // checked before disposal.
-            IDisposable toolStripContainer = m_toolStripContainer;
-            if (null != toolStripContainer)
+            if (null != m_toolStripContainer)
             {
-                toolStripContainer.Dispose();
+                m_toolStripContainer.Dispose();
             }
         }
         
@@ -392,7 +391,7 @@ namespace Bentley.ModelingFramework.UI
 
         public virtual event EventHandler<Bentley.ModelingFramework.Interfaces.ECInstanceChangedEventArgs> ECInstanceChanged;
         
-        protected virtual void raise_ECInstanceChanged(object value0, Bentley.ModelingFramework.Interfaces.ECInstanceChangedEventArgs value1)
+        protected virtual void raise_ECInstanceChanged(object sender, Bentley.ModelingFramework.Interfaces.ECInstanceChangedEventArgs e)
         {
             // The delegate is copied first so a listener removed between the null check and the
             // call cannot leave a null to invoke.
@@ -400,31 +399,31 @@ namespace Bentley.ModelingFramework.UI
 
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
         public virtual event EventHandler<Bentley.ModelingFramework.Interfaces.ECSchemaChangedEventArgs> ECSchemaChanged;
 
-        protected virtual void raise_ECSchemaChanged(object value0, Bentley.ModelingFramework.Interfaces.ECSchemaChangedEventArgs value1)
+        protected virtual void raise_ECSchemaChanged(object sender, Bentley.ModelingFramework.Interfaces.ECSchemaChangedEventArgs e)
         {
             EventHandler<Bentley.ModelingFramework.Interfaces.ECSchemaChangedEventArgs> handler = this.ECSchemaChanged;
 
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
         public virtual event EventHandler<Bentley.ECObjects.Instance.ECPropertyValueChangedEventArgs> PropertyValueChanged;
         
-        protected virtual void raise_PropertyValueChanged(object value0, Bentley.ECObjects.Instance.ECPropertyValueChangedEventArgs value1)
+        protected virtual void raise_PropertyValueChanged(object sender, Bentley.ECObjects.Instance.ECPropertyValueChangedEventArgs e)
         {
             EventHandler<Bentley.ECObjects.Instance.ECPropertyValueChangedEventArgs> handler = this.PropertyValueChanged;
 
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
         /// <summary>
