@@ -63,7 +63,7 @@ namespace Bentley.ModelingFramework.UI
             // The file name depends on the active model's master unit label, so the same tool
             // keeps separate settings per unit and a model with another unit never sees them.
             String strFilePath = GetXmlFileName(className);
-            if (System.String.IsNullOrEmpty(strFilePath) != false)
+            if (System.String.IsNullOrEmpty(strFilePath))
             {
                 return false;
             }
@@ -93,7 +93,7 @@ namespace Bentley.ModelingFramework.UI
         public virtual bool Serialize(List<IPropertyView> propertyViews, string className)
         {
             String xmlFileName = GetXmlFileName(className);
-            if (System.String.IsNullOrEmpty(xmlFileName) != false)
+            if (System.String.IsNullOrEmpty(xmlFileName))
             {
                 return false;
             }
@@ -281,9 +281,7 @@ namespace Bentley.ModelingFramework.UI
 
         private bool ActiveModelIsMetric()
         {
-            bool isMetric = false;
-            isMetric = (ActiveModel.GetModelInfo().GetMasterUnit().UnitSystem == UnitSystem.Metric);
-            return isMetric;
+            return ActiveModel.GetModelInfo().GetMasterUnit().UnitSystem == UnitSystem.Metric;
         }
 
         private string GetXmlFileName(string className)
@@ -466,7 +464,7 @@ namespace Bentley.ModelingFramework.UI
                     {
                         // Matches the "True" written by bool.ToString(); any other value clears
                         // the check box.
-                        bool value = controlNode.Attributes.Item(3).Value.Equals("True") ? true : false;
+                        bool value = controlNode.Attributes.Item(3).Value.Equals("True");
                         ((CheckBox)cntrl).Checked = value;
                     }
                 }

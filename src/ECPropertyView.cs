@@ -54,7 +54,6 @@ namespace Bentley.ModelingFramework.UI
                 if ( null != propertyPane.Parent) 
                   {
                   System.Drawing.Size parentSize = propertyPane.Parent.Size;
-                  System.Drawing.Size paneSize = propertyPane.Size;
                   propertyPane.Size = new Size( parentSize.Width-12,  parentSize.Height-12);
                   }
                 }
