@@ -56,7 +56,7 @@ namespace Bentley.ModelingFramework.UI
           
           // Set Preview Size and Default Style
           System.Drawing.Size previewSize = new Size (320,300);
-          ((Control)m_elementPreview).Size = previewSize;
+          m_elementPreview.Size = previewSize;
           // Get Element Descr from handle
           unsafe
             {
@@ -98,8 +98,8 @@ namespace Bentley.ModelingFramework.UI
         m_elementPreview.BackColor = System.Drawing.Color.White;
         // Set Preview Size and Default Style
         System.Drawing.Size previewSize = new Size (200,300);
-        ((Control)m_elementPreview).Size = previewSize;
-        ((Control)m_elementPreview).Dock = DockStyle.Top;
+        m_elementPreview.Size = previewSize;
+        m_elementPreview.Dock = DockStyle.Top;
         // Errors are reported through the thread exception handler, so construction still succeeds
         // and only the title shows the failure.
         try
@@ -129,8 +129,8 @@ namespace Bentley.ModelingFramework.UI
         m_elementPreview.BackColor = System.Drawing.Color.White;
         // Set Preview Size and Default Style
         System.Drawing.Size previewSize = new Size (320,300);
-        ((Control)m_elementPreview).Size = previewSize;
-        ((Control)m_elementPreview).Dock = DockStyle.Top;
+        m_elementPreview.Size = previewSize;
+        m_elementPreview.Dock = DockStyle.Top;
         
         // m_view is still 0 here, so the first preview always uses view code 0, TOP.
         SetupPreview(editElemHandle);
@@ -148,8 +148,8 @@ namespace Bentley.ModelingFramework.UI
         m_elementPreview.BackColor = System.Drawing.Color.White;
         // Set Preview Size and Default Style
         System.Drawing.Size previewSize = new Size (320,300);
-        ((Control)m_elementPreview).Size = previewSize;
-        ((Control)m_elementPreview).Dock = DockStyle.Top;
+        m_elementPreview.Size = previewSize;
+        m_elementPreview.Dock = DockStyle.Top;
         try
           {
           InnerControl = m_elementPreview;
