@@ -435,7 +435,7 @@ namespace Bentley.ModelingFramework.UI
 
                         string val = "";
 
-                        ComboBox bp = (ComboBox)cntrl;
+                        ComboBox comboBox = (ComboBox)cntrl;
 
                         for (int i = 0; i < values.Length; i++)
                         {
@@ -443,7 +443,7 @@ namespace Bentley.ModelingFramework.UI
                             {
                                 // Saved items are appended only when missing, so existing items
                                 // keep their order and duplicates are not added.
-                                if (val != "" && !bp.Items.Contains(val)) bp.Items.Add(val);
+                                if (val != "" && !comboBox.Items.Contains(val)) comboBox.Items.Add(val);
                                 val = "";
                             }
                             else
@@ -453,7 +453,7 @@ namespace Bentley.ModelingFramework.UI
                         // The index refers to the saved item order; if the control already held
                         // other items, it may point to a different item, and an index past the end
                         // throws.
-                        bp.SelectedIndex = Convert.ToInt32(controlNode.Attributes.Item(4).Value);
+                        comboBox.SelectedIndex = Convert.ToInt32(controlNode.Attributes.Item(4).Value);
 
                     }
                     else if (controlType.Equals("Bentley.UI.Controls.WinForms.ComboBoxTree"))

@@ -31,7 +31,7 @@ namespace Bentley.ModelingFramework.UI
 		private Bentley.ECObjects.UI.ECPropertyPane _propertyPane;
 
 		// Temporary instance list and list set to handle ec structs internally within uia property grid
-       	private Bentley.ECObjects.Instance.ECInstanceList lst;
+       	private Bentley.ECObjects.Instance.ECInstanceList instanceList;
        	private Bentley.ECObjects.Instance.ECInstanceListSet listSet;
 
 
@@ -62,14 +62,14 @@ namespace Bentley.ModelingFramework.UI
           
         public ECPropertyView(Bentley.ECObjects.Instance.IECInstance instance) : base(null, "ECProperty")
         {
-				lst = new Bentley.ECObjects.Instance.ECInstanceList();
+				instanceList = new Bentley.ECObjects.Instance.ECInstanceList();
 				// instance is added without a null check.
-				lst.Add(instance);
-				lst.Has2DData = false;
+				instanceList.Add(instance);
+				instanceList.Has2DData = false;
 
 				listSet = new Bentley.ECObjects.Instance.ECInstanceListSet();
         
-				listSet.Add(lst);
+				listSet.Add(instanceList);
 
 				// Built from the singleton filters and menu providers; the same list set is reused
 				// by SetInstance.
@@ -99,12 +99,12 @@ namespace Bentley.ModelingFramework.UI
 		/// </summary>
 		public void SetInstance (Bentley.ECObjects.Instance.IECInstance instance)
 				{
-				lst.Clear();
+				instanceList.Clear();
 		        listSet.Clear();
 
-				lst.Add(instance);
+				instanceList.Add(instance);
 				
-				listSet.Add(lst);
+				listSet.Add(instanceList);
 
 				// The list set is assigned again after it is refilled, followed by a repaint and a
 				// property and grid refresh, so the grid picks up the new instance.
