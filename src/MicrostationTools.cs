@@ -1,19 +1,27 @@
 using System;
 
-namespace Bentley.ModelingFramework.MicrostationTools
+namespace Bentley.ModelingFramework.UI
 {
-    /// <summary>
-    /// The host's event hook codes that a property container answers.
-    /// </summary>
-    public enum MicrostationEvents
-    {
-        NewDesignFileEvent,
-    }
+    using System = global::System;
 
     /// <summary>
-    /// The arguments of the new design file hook.
+    /// The host's event hooks that a property container answers.
     /// </summary>
-    public class NewDesignFileEvent : EventArgs
+    public static class MicrostationTools
     {
+        /// <summary>
+        /// The host's event hook codes.
+        /// </summary>
+        public enum MicrostationEvents
+        {
+            NewDesignFileEvent,
+        }
+
+        /// <summary>
+        /// The arguments of the new design file hook.
+        /// </summary>
+        public class NewDesignFileEvent : EventArgs
+        {
+        }
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Bentley.ModelingFramework.Interfaces;
-using Bentley.ModelingFramework.MicrostationTools;
 using Bentley.ModelingFramework.UI;
 using Bentley.MstnPlatformNET;
 using Xunit;
@@ -86,7 +85,7 @@ namespace Bentley.ModelingFramework.Tests
                 Assert.Throws<NullReferenceException>(() => container.ECSchema);
 
                 int returnCode = 0;
-                Assert.False(container.EventCallback("MicrostationEvents", (int)MicrostationEvents.NewDesignFileEvent, new NewDesignFileEvent(), ref returnCode));
+                Assert.False(container.EventCallback("MicrostationEvents", (int)MicrostationTools.MicrostationEvents.NewDesignFileEvent, new MicrostationTools.NewDesignFileEvent(), ref returnCode));
             }
         }
 
