@@ -2,8 +2,6 @@ using System;
 
 namespace Bentley.ModelingFramework.UI
 {
-    using System = global::System;
-
     /// <summary>
     /// The host's event hooks that a property container answers.
     /// </summary>
