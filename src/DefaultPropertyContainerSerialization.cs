@@ -133,14 +133,13 @@ namespace Bentley.ModelingFramework.UI
                 // Unnamed controls are skipped because restore looks controls up by Name alone.
                 if (cntrl.Name != "")
                 {
-                    string sel = GetControlSelectedValue(cntrl);
                     // Attribute order is part of the format: Deserialize reads Text at index 2 and
                     // Values or Checked at index 3 and SelectedIndex at index 4 by position, not
                     // by name.
                     xmlWriter.WriteStartElement("Control", "");
                     xmlWriter.WriteAttributeString("Name", cntrl.Name);
                     xmlWriter.WriteAttributeString("Type", controlType);
-                    xmlWriter.WriteAttributeString("Text", sel);
+                    xmlWriter.WriteAttributeString("Text", GetControlSelectedValue(cntrl));
 
                     // The exact runtime type name is compared, so a subclass of ComboBox other
                     // than the one listed is saved with Name, Type and Text only.
@@ -160,17 +159,14 @@ namespace Bentley.ModelingFramework.UI
                         xmlWriter.WriteAttributeString("Values", valueItems);
 
                         // -1 is stored when nothing is selected.
-                        int selectedIndex = ((ComboBox)cntrl).SelectedIndex;
-                        string selected = selectedIndex.ToString();
-                        xmlWriter.WriteAttributeString("SelectedIndex", selected);
+                        xmlWriter.WriteAttributeString("SelectedIndex", ((ComboBox)cntrl).SelectedIndex.ToString());
                     }
                     else if (controlType.Equals("Bentley.UI.Controls.WinForms.ComboBoxTree"))
                     {
                     }
                     else if (controlType.Equals("System.Windows.Forms.CheckBox"))
                     {
-                        bool Checked = ((CheckBox)cntrl).Checked;
-                        xmlWriter.WriteAttributeString("Checked", Checked.ToString());
+                        xmlWriter.WriteAttributeString("Checked", ((CheckBox)cntrl).Checked.ToString());
                     }
 
                     xmlWriter.WriteEndElement();
@@ -418,10 +414,9 @@ namespace Bentley.ModelingFramework.UI
             {
                 string controlType = cntrl.GetType().ToString();
 
-                String ctrlName = cntrl.Name;
                 // The name is inserted into XPath unescaped, so a name containing an apostrophe
                 // gives an invalid query.
-                XmlNode controlNode = doc.SelectSingleNode("//Control[@Name='" + ctrlName + "']");
+                XmlNode controlNode = doc.SelectSingleNode("//Control[@Name='" + cntrl.Name + "']");
 
                 if (controlNode != null)
                 {
@@ -464,8 +459,7 @@ namespace Bentley.ModelingFramework.UI
                     {
                         // Matches the "True" written by bool.ToString(); any other value clears
                         // the check box.
-                        bool value = controlNode.Attributes.Item(3).Value.Equals("True");
-                        ((CheckBox)cntrl).Checked = value;
+                        ((CheckBox)cntrl).Checked = controlNode.Attributes.Item(3).Value.Equals("True");
                     }
                 }
             }
